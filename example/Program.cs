@@ -47,9 +47,10 @@ static class Program
         var follow = new FollowSpline { clamping = CurvyClamping.Clamp };
         follow.targetSpline.Value = path;
         follow.speed.Value = 0.5f;
+        follow.setOrientation.Value = true;
         tree.SetVariable("TF", follow.storeTF);
         string positions = "";
-        Print("FollowSpline", Run(follow, () => positions += " " + npc.transform.position) + ", positions" + positions + ", TF " + follow.storeTF.Value);
+        Print("FollowSpline", Run(follow, () => positions += " " + npc.transform.position) + ", positions" + positions + ", TF " + follow.storeTF.Value + ", facing " + npc.transform.forward);
 
         var waypoints = new GTATriger[3];
         for (int i = 0; i < 3; i++)
