@@ -9,17 +9,7 @@ public class NotificationCenter
 
     readonly Dictionary<string, Action<Component, object>> observers = new Dictionary<string, Action<Component, object>>();
 
-    public void AddObserver(string name, Action<Component, object> observer)
-    {
-        Action<Component, object> added;
-        observers.TryGetValue(name, out added);
-        observers[name] = added + observer;
-    }
+    public void AddObserver(string name, Action<Component, object> observer) => observers[name] = observers.GetValueOrDefault(name) + observer;
 
-    public void PostNotification(Component sender, string name, object data)
-    {
-        Action<Component, object> added;
-        if (observers.TryGetValue(name, out added))
-            added(sender, data);
-    }
+    public void PostNotification(Component sender, string name, object data) => observers.GetValueOrDefault(name)?.Invoke(sender, data);
 }
