@@ -1,3 +1,4 @@
+using BehaviorDesigner.Runtime;
 using BehaviorDesigner.Runtime.Tasks;
 using BehaviorDesigner.Runtime.Tasks.Curvy;
 using UnityEngine;
@@ -20,11 +21,11 @@ public class GetNextCPointTests
         middle.previous = last.next = first;
     }
 
-    GetNextCPoint Step(GetNextCPoint.GetCPointType type, GTATriger from, bool dir, TaskStatus expected)
+    GetNextCPoint Step(GetNextCPoint.GetCPointType type, GTATriger from, SharedBool dir, TaskStatus expected)
     {
         var task = new GetNextCPoint { type = type };
         task.target.Value = from.transform;
-        task.dir.Value = dir;
+        task.dir = dir;
         task.storetransfrom.Value = before;
         Assert.Equal(expected, Host.Run(task, from.gameObject));
         return task;
@@ -52,13 +53,15 @@ public class GetNextCPointTests
     }
 
     [Fact]
-    public void PingPongTurnsAtEachEnd()
+    public void PingPongTurnsTheSharedDirAtEachEnd()
     {
-        var task = Step(GetNextCPoint.GetCPointType.pingpong, last, true, TaskStatus.Success);
-        Assert.False(task.dir.Value);
-        Assert.Same(middle.transform, task.storetransfrom.Value);
-        task = Step(GetNextCPoint.GetCPointType.pingpong, first, false, TaskStatus.Success);
-        Assert.True(task.dir.Value);
-        Assert.Same(middle.transform, task.storetransfrom.Value);
+        SharedBool dir = true;
+        Assert.Same(middle.transform, Step(GetNextCPoint.GetCPointType.pingpong, last, dir, TaskStatus.Success).storetransfrom.Value);
+        Assert.False(dir.Value);
+        Assert.Same(middle.transform, Step(GetNextCPoint.GetCPointType.pingpong, first, dir, TaskStatus.Success).storetransfrom.Value);
+        Assert.True(dir.Value);
     }
+
+    [Fact]
+    public void FailsWithoutATarget() => Assert.Equal(TaskStatus.Failure, Host.Run(new GetNextCPoint(), first.gameObject));
 }

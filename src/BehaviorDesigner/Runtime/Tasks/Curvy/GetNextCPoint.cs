@@ -37,7 +37,7 @@ namespace BehaviorDesigner.Runtime.Tasks.Curvy
         {	
 		// Cleared each update so an earlier result is never stored again.
 		tran = null;
-            GameObject go = target.Value.gameObject;
+            GameObject go = target.Value ? target.Value.gameObject : null;
 	 
             if(go)
             {
@@ -78,7 +78,7 @@ namespace BehaviorDesigner.Runtime.Tasks.Curvy
                             // Pingpong turns at the last trigger, flips dir and steps back.
                             if(curvy.islast)
                             {
-							dir = false;
+							dir.Value = false;
                            tran = curvy.previous.transform;
                              }
                              else
@@ -118,7 +118,7 @@ namespace BehaviorDesigner.Runtime.Tasks.Curvy
 						     // At the first trigger pingpong flips dir forward and steps to next.
 						     if (curvy.isfrist)
                            {
-						   dir=true;
+						   dir.Value=true;
 						    tran = (curvy.next.transform);
                            }
                            else
