@@ -41,8 +41,8 @@ namespace BehaviorDesigner.Runtime.Tasks.Curvy
 	 
             if(go)
             {
-               GTATriger curvy = go.GetComponent<GTATriger>();
-              if(curvy)
+               GTATriger trigger = go.GetComponent<GTATriger>();
+              if(trigger)
               {
 			     // True walks through next, false through previous.
 			     if (dir.Value)
@@ -51,39 +51,39 @@ namespace BehaviorDesigner.Runtime.Tasks.Curvy
                        if (type == GetCPointType.line)
                        {
                            // At the end of a line there is no next point, so the task fails.
-                           if (curvy.islast)
+                           if (trigger.islast)
                            {
                                tran = null;
                            }
 						     else
                            {
-						      tran = curvy.next.transform;	
+						      tran = trigger.next.transform;	
                            }
                        }
                        if (type == GetCPointType.loop)
                        {   
 					     // Loop follows next even from the last trigger.
-					     if (curvy.islast)
+					     if (trigger.islast)
                            {
-						      tran = curvy.next.transform;
+						      tran = trigger.next.transform;
                            }
                            else
                            {
-                         	tran = curvy.next.transform;	
+                         	tran = trigger.next.transform;	
                            }
                        }
 
                        if (type == GetCPointType.pingpong)
                        {
                             // Pingpong turns at the last trigger, flips dir and steps back.
-                            if(curvy.islast)
+                            if(trigger.islast)
                             {
 							dir.Value = false;
-                           tran = curvy.previous.transform;
+                           tran = trigger.previous.transform;
                              }
                              else
                             {
-						      tran = curvy.next.transform;	
+						      tran = trigger.next.transform;	
                             }
                        }
                   }
@@ -91,39 +91,39 @@ namespace BehaviorDesigner.Runtime.Tasks.Curvy
                   {
                        if (type == GetCPointType.line)
                        {
-						     if (curvy.isfrist)
+						     if (trigger.isfrist)
                            {
 						   tran =  null;
                            }
                            else
                            {
-						      tran = curvy.previous.transform;	
+						      tran = trigger.previous.transform;	
                            }
                        }
                        if (type == GetCPointType.loop)
                        {
                             
 						      
-                             if (curvy.isfrist)
+                             if (trigger.isfrist)
                            {
-						      tran = curvy.previous.transform;
+						      tran = trigger.previous.transform;
                            }
                            else
                            {
-                         	tran = curvy.previous.transform;	
+                         	tran = trigger.previous.transform;	
                            }
                        }
                        if (type == GetCPointType.pingpong)
                        {
 						     // At the first trigger pingpong flips dir forward and steps to next.
-						     if (curvy.isfrist)
+						     if (trigger.isfrist)
                            {
 						   dir.Value=true;
-						    tran = (curvy.next.transform);
+						    tran = trigger.next.transform;
                            }
                            else
                            {
-						      tran = curvy.previous.transform;	
+						      tran = trigger.previous.transform;	
                            }
                          
                        }
