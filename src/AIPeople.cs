@@ -2,9 +2,6 @@ using DarkTonic.MasterAudio;
 using UnityEngine;
 
 public class AIPeople : MonoBehaviour {
-    public AIPeople() {
-    }
-
     public void Awake() {
     }
 
