@@ -1,5 +1,5 @@
-// The start: the host's part. Builds one scene, runs each task as the tree would, fires the
-// animation events, and prints one line a job.
+// The host's part: builds one scene, runs each task as the tree would, fires the animation
+// events, and prints one line a script.
 using BehaviorDesigner.Runtime;
 using BehaviorDesigner.Runtime.Tasks;
 using BehaviorDesigner.Runtime.Tasks.Curvy;
@@ -25,7 +25,7 @@ static class Program
         return status;
     }
 
-    static void Print(string job, object line) => System.Console.WriteLine(job + ": " + line);
+    static void Print(string script, object line) => System.Console.WriteLine(script + ": " + line);
 
     static void Main()
     {

@@ -2,7 +2,7 @@ using BehaviorDesigner.Runtime.Tasks;
 using UnityEngine;
 using Xunit;
 
-public class SmallJobsTests
+public class SmallTasksTests
 {
     readonly GameObject npc = new GameObject("npc");
 
