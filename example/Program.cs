@@ -53,7 +53,7 @@ static class Program
         Print("FollowSpline", Run(follow, () => positions += " " + npc.transform.position) + ", positions" + positions + ", TF " + follow.storeTF.Value + ", facing " + npc.transform.forward);
 
         var waypoints = new GTATriger[3];
-        for (int i = 0; i < 3; i++)
+        for (int i = 0; i < waypoints.Length; i++)
             waypoints[i] = new GameObject("wp" + i).AddComponent<GTATriger>();
         waypoints[0].next = waypoints[2].previous = waypoints[1];
         waypoints[1].next = waypoints[2];
